@@ -1,0 +1,39 @@
+namespace AnimationOrTween {
+  public enum Trigger {
+    OnClick,
+    OnHover,
+    OnPress,
+    OnHoverTrue,
+    OnHoverFalse,
+    OnPressTrue,
+    OnPressFalse,
+    OnActivate,
+    OnActivateTrue,
+    OnActivateFalse,
+    OnDoubleClick,
+    OnSelect,
+    OnSelectTrue,
+    OnSelectFalse,
+  };
+  
+  public enum Direction {
+    /// <summary>
+    /// Reverse and Forward are -1 and 1, so negating one gives the other. Toggle is zero.
+    /// </summary>
+    Reverse = -1,
+    Toggle = 0,
+    Forward = 1,
+  };
+  
+  public enum EnableCondition {
+    DoNothing = 0,
+    EnableThenPlay = 1,
+    IgnoreDisabledState = 2,
+  };
+  
+  public enum DisableCondition {
+    DisableAfterReverse = -1,
+    DoNotDisable = 0,
+    DisableAfterForward = 1,
+  };
+}

@@ -1,0 +1,11 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// A purchase handed to app code, which reports its outcome through RecordResolution.
+    /// </summary>
+    public interface ICustomInAppPurchase
+    {
+        string ProductId { get; }
+        void RecordResolution(PurchaseResolutionType resolution);
+    }
+}
