@@ -10,7 +10,7 @@ public class GuiManager : MonoBehaviour
     private List<ScreenBase> screenList = new List<ScreenBase>();
 
     public List<AudioClip> soundList;
-    public static ScreenId lastScreen = ScreenId.SCREEN_NONE;
+    public static ScreenId lastScreen = ScreenId.NONE;
     void Awake()
     {
         instance = this;
@@ -26,7 +26,7 @@ public class GuiManager : MonoBehaviour
     {
         // lastScreen is static, so it lasts across scene loads and picks the screen shown on
         // return.
-        if (lastScreen == ScreenId.SCREEN_NONE)
+        if (lastScreen == ScreenId.NONE)
         {
             OnStartGame();
             return;

@@ -4,14 +4,14 @@ public class Test : MonoBehaviour {
 
     public Transform trans;
 
-    void Start() {}
+    void Start() { particleSystem = GetComponent<ParticleSystem>(); }
     
     /// <summary>
     /// Tests segments p1-p2 and p3-p4, checking bounding boxes first and then the alpha and beta
     /// numerators against f without division. intersection is written only when true is returned.
     /// </summary>
     public static bool LineIntersection(Vector2 p1, Vector2 p2,Vector2 p3, Vector2 p4, ref Vector2 intersection) {
-        float Ax, Bx, Cx, Ay, By, Cy, d, e, f, num, offset;
+        float Ax, Bx, Cx, Ay, By, Cy, d, e, f, num;
         float x1lo, x1hi, y1lo, y1hi;
         
         Ax = p2.x - p1.x;
@@ -77,12 +77,10 @@ public class Test : MonoBehaviour {
         
         // compute intersection coordinates //
         num = d*Ax; // numerator //
-        offset = same_sign(num,f)? f*0.5f : -f*0.5f;   // round direction //
-        intersection.x = p1.x + (num+offset) / f;
+        intersection.x = p1.x + num / f;
         
         num = d*Ay;
-        offset = same_sign(num,f)? f*0.5f : -f*0.5f;
-        intersection.y = p1.y + (num+offset) / f;
+        intersection.y = p1.y + num / f;
         
         return true;
     }

@@ -83,7 +83,7 @@ public class ThanhNgang : GameObjectBase {
             // A size of 1 yields only the L end.
             string suffix = i == 0 ? Trai : i == size - 1 ? Phai : Giua;
             string prefix = fixPosition ? ThanhKhongXoaTinh : ThanhKhongXoaDong;
-            if (GetComponent<ThangMay>() != null)
+            if (GetComponent<ThangMayObject>() != null)
             {
                 prefix = ThangMay;
             }
@@ -253,7 +253,7 @@ public class ThanhNgang : GameObjectBase {
 		if(thanhCoTheXoa) {
 			if(transform.childCount <= 0) return;
             // ThangMay platforms keep the sprites set at creation.
-            if (gameObject.GetComponent<ThangMay>() != null)
+            if (gameObject.GetComponent<ThangMayObject>() != null)
                 return;
 			string prefix = thanhCoDinh ? ThanhKhongXoaTinh : ThanhKhongXoaDong;
             for (int i = 0; i < transform.childCount; i++)

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScreenBase : MonoBehaviour
+{
+    public virtual void Show(bool show)
+    {
+        gameObject.SetActive(show);
+    }
+}

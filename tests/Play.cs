@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test as a new process would: no objects, fresh statics, empty saved game.</summary>
+public static class Play
+{
+    public static StringWriter output;
+
+    public static void Start(string scene)
+    {
+        Fresh();
+        Host.Start(scene);
+    }
+
+    public static void Fresh()
+    {
+        Engine.Reset();
+        UnityEngine.Random.InitState(1);
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
+        PlayerPrefs.DeleteAll();
+        ResetStatics(typeof(GameManager));
+        ResetStatics(typeof(GuiManager));
+        typeof(GameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        NGUITools.soundVolume = NGUITools.musicVolume = 1;
+        output = new StringWriter();
+        UnityEngine.Debug.output = output;
+    }
+
+    // Static fields back to the values a new process starts with.
+    static void ResetStatics(Type type)
+    {
+        foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        type.TypeInitializer?.Invoke(null, null);
+    }
+
+    public static void Frames(int count) { Host.Frames(count); }
+    public static GameObject Find(string path) { return Host.Find(path); }
+    public static T Get<T>(string path) { return Host.Find(path).GetComponent<T>(); }
+}
