@@ -24,7 +24,7 @@ public class ScreenLevel : ScreenBase
         GameObject prefab = Resources.Load("Prefabs/ChapterItem") as GameObject;
         for (int i = 0; i < GameData.instance.maps.Count; i++)
         {
-            ChapterItem item = AddItem(prefab, chapterGrid).GetComponent<ChapterItem>();
+            ChapterItem item = AddItem(prefab, chapterGrid, i).GetComponent<ChapterItem>();
             item.screenLevel = this;
             item.SetData(i, GameData.instance.maps[i]);
         }
@@ -44,7 +44,7 @@ public class ScreenLevel : ScreenBase
         GameObject prefab = Resources.Load("Prefabs/LevelItem") as GameObject;
         for (int s = 0; s < GameDataConst.STAGES_COUNT[i]; s++)
         {
-            LevelItem item = AddItem(prefab, levelGrid).GetComponent<LevelItem>();
+            LevelItem item = AddItem(prefab, levelGrid, s).GetComponent<LevelItem>();
             item.screenLevel = this;
             string stage = i + "-" + s;
             item.SetData(s, map.stars[s], GameManager.newestStageAddStar == stage ? GameManager.deltaStarAdded : 0);
@@ -75,7 +75,9 @@ public class ScreenLevel : ScreenBase
         {
             star += s;
         }
-        starText.text = string.Empty + (star + delta);
+        // delta counts the new stars still in flight: LevelItem passes -delta at first, then
+        // delta - landed as each lands, so the counter climbs back to the chapter's stars.
+        starText.text = string.Empty + (star - Mathf.Abs(delta));
     }
 
     /// <summary>
@@ -92,9 +94,11 @@ public class ScreenLevel : ScreenBase
         }
     }
 
-    private GameObject AddItem(GameObject prefab, UIGrid grid)
+    private GameObject AddItem(GameObject prefab, UIGrid grid, int index)
     {
         GameObject obj = Instantiate(prefab);
+        // Numbered as shown (ChapterItem1, LevelItem2) so each item can be found by name.
+        obj.name = prefab.name + (index + 1);
         obj.transform.parent = grid.transform;
         obj.transform.localScale = Vector3.one;
         obj.transform.localPosition = Vector3.zero;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -31,12 +33,37 @@ public static class Play
         UnityEngine.Debug.output = output;
     }
 
-    // Static fields back to the values a new process starts with.
+    // Static fields back to the values a new process starts with: those seen at the first reset
+    // (.NET does not run a type initializer again), lists and dictionaries copied fresh.
+    static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
+
     static void ResetStatics(Type type)
     {
         foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        type.TypeInitializer?.Invoke(null, null);
+        {
+            if (f.IsLiteral || f.IsInitOnly) continue;
+            object first;
+            if (!firstValues.TryGetValue(f, out first)) firstValues[f] = first = Copy(f.GetValue(null));
+            f.SetValue(null, Copy(first));
+        }
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array) return ((Array)value).Clone();
+        if (value is IList)
+        {
+            var list = (IList)Activator.CreateInstance(value.GetType());
+            foreach (var item in (IList)value) list.Add(item);
+            return list;
+        }
+        if (value is IDictionary)
+        {
+            var dictionary = (IDictionary)Activator.CreateInstance(value.GetType());
+            foreach (DictionaryEntry entry in (IDictionary)value) dictionary.Add(entry.Key, entry.Value);
+            return dictionary;
+        }
+        return value;
     }
 
     public static void Frames(int count) { Host.Frames(count); }
