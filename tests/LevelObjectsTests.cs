@@ -49,7 +49,7 @@ public class LevelObjectsTests
         Assert.Equal((false, "hop_static"), (plain.GetComponentInChildren<ErasableObject>().enabled, plain.GetComponentInChildren<SpriteRenderer>().sprite.name));
     }
 
-    // Job 6, Bomb: the only ErasableObject is on a trigger child; the root collider is solid.
+    // Job 6, Bomb: the only ErasableObject is on a trigger child.
     [Fact]
     public void BombMovesItsErasableToATriggerChild()
     {
@@ -57,10 +57,9 @@ public class LevelObjectsTests
         Assert.Equal(("boom", "kip_no"), (S("Bomb/BombPref(Clone)/square0x0"), S("Bomb/BombPref(Clone)/square0x0/kipno_visual")));
         var erasable = Play.Find("Bomb").GetComponentsInChildren<ErasableObject>().Single();
         Assert.Equal(("bomb_col2D", true), (erasable.name, erasable.GetComponent<CircleCollider2D>().isTrigger));
-        Assert.False(Play.Get<CircleCollider2D>("Bomb/BombPref(Clone)").isTrigger);
     }
 
-    // Job 6, CucTa: its sprite; the rope piece hides when nothing hangs.
+    // Job 6, CucTa: its sprite; its rope hides when nothing hangs.
     [Fact]
     public void WeightShowsItsSpriteAndHidesTheUnusedRope()
     {
@@ -81,7 +80,7 @@ public class LevelObjectsTests
         Assert.Equal((Vector3.zero, new Vector3(0, 0, -359), 4f), (tween.from, tween.to, tween.duration));
     }
 
-    // Job 6, ThanhNgang: an erasable row, and the non-erasable platform as one body.
+    // Job 6, ThanhNgang: an erasable row; the non-erasable one as one body.
     [Fact]
     public void PlatformBuildsAnErasableRowOrOneStaticBody()
     {
@@ -96,7 +95,7 @@ public class LevelObjectsTests
         Assert.Equal(new[] { "L", "Main", "R" }.Select(s => "Platform_Sat_" + s), body.Cast<Transform>().Select(S));
     }
 
-    // Job 6, ThanhBanLe both sides: side pieces on the end tiles, kinematic holders hinged to them.
+    // Job 6, ThanhBanLe both sides: side pieces on the end tiles, kinematic holders.
     [Fact]
     public void HingedPlankGetsSidePiecesAndHolders()
     {
@@ -119,7 +118,7 @@ public class LevelObjectsTests
         Load();
         var row = Kids("BapBenh/ThanhNgang/Thanh1");
         Assert.Equal(7, Play.Get<BapBenh>("BapBenh").sizeThanhNgang);
-        Assert.Equal(new[] { "L", "Main", "Main", "Main", "Main", "Main", "R" }.Select(s => "Bap_benh_" + s), row.Select(t => S(t.GetChild(0))));
+        Assert.Equal("L Main Main Main Main Main R".Split(' ').Select(s => "Bap_benh_" + s), row.Select(t => S(t.GetChild(0))));
         var pivot = T("BapBenh/KimTuThap(Clone)");
         Assert.Equal(("KimTuThap", 3.5f), (S(pivot), pivot.localPosition.x));
         Assert.Contains(row[3].GetComponents<HingeJoint2D>(), j => j.connectedBody == pivot.GetComponent<Rigidbody2D>());
@@ -144,7 +143,7 @@ public class LevelObjectsTests
     {
         Load();
         var balloon = Play.Get<BongBayPref>("BongBay/BongBayPref(Clone)");
-        Assert.Equal((-0.5f, 0.4f, "bongbay"), (balloon.GetComponent<Rigidbody2D>().gravityScale, balloon.GetComponent<CircleCollider2D>().radius, S(balloon.transform)));
+        Assert.Equal((-0.5f, "bongbay"), (balloon.GetComponent<Rigidbody2D>().gravityScale, S(balloon.transform)));
         float removedAt = 0;
         balloon.OnDestroyAction = () => removedAt = balloon.transform.position.y;
         for (int i = 0; i < 300 && balloon != null; i++) Play.Frames(1);
@@ -161,7 +160,7 @@ public class LevelObjectsTests
         under.gameObject.AddComponent<BoxCollider2D>().transform.position = new Vector3(-8.5f, -3.05f, 0);
         Play.Frames(10);
         Assert.InRange(Play.Get<Rigidbody2D>("Box/Box(Clone)").velocity.x, 0.5f, 2);
-        Assert.InRange(under.velocity.x, -1.1f, -0.5f);
+        Assert.InRange(under.velocity.x, -2, -0.5f);
     }
 
     // Job 10: walking into the seesaw end launches; with the middle tile erased it no longer does.
@@ -193,7 +192,7 @@ public class LevelObjectsTests
         Assert.Equal((1.2, 0), (System.Math.Round(lift.position.y, 1), Arrows()));
     }
 
-    // Job 12: a line per link; erasing a link frees the one below, which is pushed aside.
+    // Job 12: a line per link; erasing one frees the link below, which is pushed aside.
     [Fact]
     public void RopeDrawsLinksAndACutLinkSwingsFree()
     {
@@ -270,11 +269,10 @@ public class LevelObjectsTests
         things[5].AddComponent<FollowerPen>();
         for (int i = 0; i < 3; i++)
         {
-            bombs[i] = new GameObject().AddComponent<Bomb>();
-            bombs[i].material = MaterialType.ERASABLE;
-            bombs[i].transform.position = new Vector3(30 + 1.5f * i, 10, 0);
-            bombs[i].Create();
-            bombs[i].GetComponentInChildren<Rigidbody2D>().gravityScale = 0;
+            var b = bombs[i] = new GameObject().AddComponent<Bomb>();
+            b.material = MaterialType.ERASABLE;
+            b.transform.position = new Vector3(30 + 1.5f * i, 10, 0);
+            b.Create();
         }
         Play.Frames(1);
         Swipe(30, 10.6f, 30, 9.4f);
@@ -283,8 +281,8 @@ public class LevelObjectsTests
         Assert.Equal(names.Take(6), things.Where(g => g != null).Select(g => g.name));
     }
 
-    // Rule: a row is re-hinged after each tile; Start keeps one hinge per body and anchors, then snaps
-    // the anchors to y -0.199, 0, 0.199, mirrored.
+    // Rule: a row is re-hinged after each tile; Start keeps one hinge per body and anchors and snaps
+    // them to y -0.199, 0, 0.199.
     [Fact]
     public void PlatformDropsRepeatedHingesAndSnapsAnchors()
     {

@@ -25,8 +25,21 @@ namespace UnityEngine
     public class HingeJoint2D : Joint2D
     {
         public Vector2 anchor;
-        public Vector2 connectedAnchor;
-        public bool autoConfigureConnectedAnchor = true;
+        Vector2 mConnectedAnchor;
+        bool mAnchorSet, mAuto = true;
+
+        /// <summary>Until one is set, automatic: where the anchor lies in the connected body's space, as Unity works it out.</summary>
+        public Vector2 connectedAnchor
+        {
+            get { return mAuto && !mAnchorSet && connectedBody != null ? (Vector2)connectedBody.transform.InverseTransformPoint(transform.TransformPoint(anchor)) : mConnectedAnchor; }
+            set { mConnectedAnchor = value; mAnchorSet = true; }
+        }
+
+        public bool autoConfigureConnectedAnchor
+        {
+            get { return mAuto; }
+            set { if (!value) mConnectedAnchor = connectedAnchor; mAuto = value; }
+        }
         public override string Describe() { return "connectedBody=" + (connectedBody == null ? "null" : connectedBody.name) + " anchor=" + anchor + " connectedAnchor=" + connectedAnchor; }
     }
 
