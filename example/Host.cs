@@ -88,9 +88,12 @@ public static class Host
 
     static void Show(GameObject go, int depth, TextWriter output)
     {
-        var parts = go.components.Where(c => !(c is Transform)).Select(c => c.GetType().Name + (c.Describe() is string d && d.Length > 0 ? "(" + d + ")" : ""));
+        var parts = go.components.Where(c => !(c is Transform)).Select(c => c.GetType().Name + (c is Behaviour && !((Behaviour)c).enabled ? "[off]" : "")
+            + (c.Describe() is string d && d.Length > 0 ? "(" + d + ")" : ""));
         var rb = go.GetComponent<Rigidbody2D>();
+        var angle = go.transform.eulerAngles.z;
         output.WriteLine(new string(' ', depth * 2) + go.name + (go.activeSelf ? "" : " [inactive]") + " " + go.transform.position
+            + (angle != 0 ? " rot=" + angle.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) : "")
             + (rb != null ? " v=" + rb.velocity : "") + " " + string.Join(" ", parts));
         foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);
     }

@@ -10,4 +10,9 @@ public class TweenRotation : UITweener
     {
         transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
     }
+
+    public override string Describe()
+    {
+        return base.Describe() + " from=" + from + " to=" + to;
+    }
 }

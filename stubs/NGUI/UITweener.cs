@@ -132,6 +132,6 @@ public abstract class UITweener : MonoBehaviour
 
     public override string Describe()
     {
-        return GetType().Name + " enabled=" + (enabled ? "true" : "false") + " factor=" + NGUITools.Num(mFactor);
+        return "factor=" + NGUITools.Num(mFactor) + " duration=" + NGUITools.Num(duration) + " " + style;
     }
 }

@@ -63,7 +63,7 @@ namespace UnityEngine
 
         /// <summary>The shape in world space: a polygon (or segment) of points, or a circle.</summary>
         internal abstract Shape Shape();
-        public override string Describe() { return (isTrigger ? "trigger " : "") + (enabled ? "" : "disabled"); }
+        public override string Describe() { return isTrigger ? "trigger" : null; }
     }
 
     public class BoxCollider2D : Collider2D

@@ -32,7 +32,7 @@ namespace UnityEngine
         public Color color = Color.white;
         public override string Describe()
         {
-            return "sprite=" + (sprite == null ? "null" : sprite.name) + (enabled ? "" : " disabled") + (color.a < 1 ? " alpha=" + color.a.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : "");
+            return "sprite=" + (sprite == null ? "null" : sprite.name) + (color.a < 1 ? " alpha=" + color.a.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : "");
         }
     }
 
