@@ -20,7 +20,7 @@ public static class Host
         // As the level editor did before the scene was saved.
         SceneManager.sceneBuilt = () =>
         {
-            foreach (var builder in UnityEngine.Object.FindObjectsOfType<GameObjectBase>()) builder.Create();
+            foreach (var builder in Engine.AllObjects().SelectMany(g => g.GetComponents<GameObjectBase>()).ToList()) builder.Create();
         };
         SceneManager.LoadNow(scene);
     }

@@ -1,5 +1,4 @@
 // Stand-in for NGUI's Localization (written from its callers here): English text by key from Resources/Localization.txt.
-using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -19,7 +18,7 @@ public static class Localization
     static void Load()
     {
         mDictionary = new Dictionary<string, string>();
-        string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization.txt");
+        string path = Path.Combine(UnityEngine.Resources.root, "Localization.txt");
         if (!File.Exists(path))
             return;
         string[] lines = File.ReadAllLines(path);

@@ -35,9 +35,10 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Cloner.Clone(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
+        /// <summary>Of the active objects in the scene, as in Unity.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            var found = Engine.AllObjects().SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
+            var found = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
             var array = Array.CreateInstance(type, found.Length);
             Array.Copy(found, array, found.Length);
             return (Object[])array;
