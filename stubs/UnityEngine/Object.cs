@@ -97,12 +97,11 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, list, includeInactive);
+            if (includeInactive || activeInHierarchy || isAssetTree) Collect(this, list, includeInactive);
             return list.ToArray();
         }
         static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
         {
-            if (!includeInactive && !go.activeInHierarchy && !go.isAssetTree) return;
             if (!includeInactive && !go.activeSelf) return;
             list.AddRange(go.GetComponents<T>());
             foreach (var child in go.transform.children.ToArray()) Collect(child.gameObject, list, includeInactive);
