@@ -40,12 +40,16 @@ public class BombPref : MonoBehaviour
         coll.radius = 0.45f;
         coll.isTrigger = true;
 
-        // The callback runs before the trigger child is destroyed, so the explosion uses the
-        // bomb's position.
-        var col = NGUITools.AddMissingComponent<ErasableObject>(bombColl);
-        col.OnEraseBeforeDestroyed = () => {
-            Explosion();
-        };
+        // Only an erasable bomb (Bomb.Create gave the root an ErasableObject) gets one here. The
+        // callback runs before the trigger child is destroyed, so the explosion uses the bomb's
+        // position.
+        if (GetComponent<ErasableObject>() != null)
+        {
+            var col = NGUITools.AddMissingComponent<ErasableObject>(bombColl);
+            col.OnEraseBeforeDestroyed = () => {
+                Explosion();
+            };
+        }
 
         // Removed at once rather than at frame end, so the root carries no ErasableObject from
         // here on.

@@ -13,9 +13,8 @@ public class ConLanTile : MonoBehaviour
     void Start()
     {
         float angle = transform.rotation.eulerAngles.z;
-        // Push direction follows the tile's z rotation; 30° gives (1, 0.577), normalised to
-        // (0.866, 0.5). Near ±90° the tangent grows without bound.
-        direct = new Vector3(1, Mathf.Tan(angle * Mathf.Deg2Rad));
+        // Push direction follows the tile's z rotation; 30° gives (0.866, 0.5), 180° gives (-1, 0).
+        direct = new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
         direct = direct.normalized;
     }
     void FixedUpdate()

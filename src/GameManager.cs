@@ -407,9 +407,9 @@ public class GameManager : MonoBehaviour
             OnMenuBtnClick();
         }
 
-        // Pausing by timeScale 0 also freezes erasing, so while the tutorial hint shows, input
-        // goes nowhere until the hint is removed from another path.
-        if (Time.timeScale == 0)
+        // Pausing by timeScale 0 also freezes erasing, but for the tutorial hint's own pause: there
+        // the first erase removes the hint and restores timeScale.
+        if (Time.timeScale == 0 && (tutSprite == null || !tutSprite.activeSelf || ingameMenu.gameObject.activeSelf))
         {
             return;
         }

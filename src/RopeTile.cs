@@ -31,14 +31,13 @@ public class RopeTile : MonoBehaviour
         if (GetComponent<BoxCollider2D>() != null)
         {
             // The box is centred between both ends and spans the vertical gap dy.
-            GetComponent<BoxCollider2D>().offset = new Vector2(-toObject.transform.localPosition.x / 2 + fromObject.transform.localPosition.x / 2, toObject.transform.localPosition.y - fromObject.transform.localPosition.y) / 2;
+            GetComponent<BoxCollider2D>().offset = new Vector2(toObject.transform.localPosition.x - fromObject.transform.localPosition.x, toObject.transform.localPosition.y - fromObject.transform.localPosition.y) / 2;
             GetComponent<BoxCollider2D>().size = new Vector2(0.1f, dy);
         }
 
         if (GetComponent<EdgeCollider2D>() != null)
         {
-            GetComponent<EdgeCollider2D>().points[0] = Vector2.zero;
-            GetComponent<EdgeCollider2D>().points[1] = Vector2.right;
+            GetComponent<EdgeCollider2D>().points = new Vector2[] { Vector2.zero, Vector2.right };
         }
 
         HingeJoint2D hinge = GetComponent<HingeJoint2D>();
@@ -54,6 +53,6 @@ public class RopeTile : MonoBehaviour
     void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.black;
-        Gizmos.DrawLine(fromObject.transform.position, fromObject.transform.position);
+        Gizmos.DrawLine(fromObject.transform.position, toObject.transform.position);
     }
 }

@@ -65,9 +65,8 @@ public class ThangMayObject : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Stops only when moving up (direction 1); rising itself ignores direction and always goes
-        // up.
-        if (transform.position.y >= maxY && direction == 1)
+        // Rising ignores direction and always goes up, so it stops at maxY whatever the direction.
+        if (transform.position.y >= maxY)
         {
             isEnable = false;
         }

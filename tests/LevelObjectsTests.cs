@@ -49,11 +49,16 @@ public class LevelObjectsTests
         Assert.Equal((false, "hop_static"), (plain.GetComponentInChildren<ErasableObject>().enabled, plain.GetComponentInChildren<SpriteRenderer>().sprite.name));
     }
 
-    // Job 6, Bomb: the only ErasableObject is on a trigger child.
+    // Job 6, Bomb: the only ErasableObject is on a trigger child; a NONE_ERASE bomb has none.
     [Fact]
     public void BombMovesItsErasableToATriggerChild()
     {
-        Load();
+        Load(0);
+        var plain = new GameObject().AddComponent<Bomb>();
+        plain.material = MaterialType.NONE_ERASE;
+        plain.Create();
+        Play.Frames(1);
+        Assert.Empty(plain.GetComponentsInChildren<ErasableObject>());
         Assert.Equal(("boom", "kip_no"), (S("Bomb/BombPref(Clone)/square0x0"), S("Bomb/BombPref(Clone)/square0x0/kipno_visual")));
         var erasable = Play.Find("Bomb").GetComponentsInChildren<ErasableObject>().Single();
         Assert.Equal(("bomb_col2D", true), (erasable.name, erasable.GetComponent<CircleCollider2D>().isTrigger));
@@ -177,13 +182,15 @@ public class LevelObjectsTests
         Assert.Equal(-0.3f, Hero.position.y, 3);
     }
 
-    // Job 11: the lift waits, then rises its distance once touched, removing the arrows it passes.
+    // Job 11: the lift waits, then rises its distance once touched (whatever its direction), removing
+    // the arrows it passes.
     [Fact]
     public void LiftRisesWhenTouchedAndClearsItsArrows()
     {
         Load(50);
         int Arrows() => Object.FindObjectsOfType<ThangMayArrow>().Sum(a => a.transform.childCount);
         var lift = T("ThangMay");
+        lift.GetComponent<ThangMayObject>().direction = -1;
         Assert.Equal((-2.8f, 8), (lift.position.y, Arrows()));
         Place(10.5f, -0.3f);
         Play.Frames(100);

@@ -64,8 +64,8 @@ public class LevelPlayTests
         Assert.InRange(gm.character.transform.position.x - x, 0.9f, 1.1f);
     }
 
-    // Job 2: the wall stops the character, the hint pauses, input waits until the menu was opened
-    // and resumed, then the swipe erases the wall with line, effect and sound and takes the hint.
+    // Job 2: the wall stops the character and the hint pauses; a swipe in that pause erases the wall
+    // with line, effect and sound, takes the hint and resumes.
     [Fact]
     public void SwipeErasesAndClearsTheStageOneHint()
     {
@@ -77,11 +77,6 @@ public class LevelPlayTests
         Assert.True(hint.activeSelf);
         Assert.Equal(0, Time.timeScale);
 
-        Host.Swipe(WallTop, WallBottom);
-        Assert.True(wall != null);
-
-        Host.Key(KeyCode.Escape);
-        Host.Click(Menu, "OnResumeBtnClick");
         Host.Swipe(WallTop, WallBottom);
         Assert.True(wall == null);
         Assert.True(hint == null);

@@ -130,6 +130,8 @@ namespace UnityEngine
         public static float Abs(float f) { return Math.Abs(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
+        public static float Cos(float f) { return (float)Math.Cos(f); }
+        public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Floor(float f) { return (float)Math.Floor(f); }

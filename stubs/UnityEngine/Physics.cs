@@ -93,7 +93,9 @@ namespace UnityEngine
 
     public class EdgeCollider2D : Collider2D
     {
-        public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+        Vector2[] _points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+        // As in Unity, reading gives a copy; only assigning the array changes the shape.
+        public Vector2[] points { get { return (Vector2[])_points.Clone(); } set { _points = value; } }
         internal override Shape Shape()
         {
             return new Shape { points = points.Take(2).Select(p => (Vector2)transform.TransformPoint(offset + p)).ToArray() };
