@@ -98,7 +98,7 @@ namespace UnityEngine
         public Vector2[] points { get { return (Vector2[])_points.Clone(); } set { _points = value; } }
         internal override Shape Shape()
         {
-            return new Shape { points = points.Take(2).Select(p => (Vector2)transform.TransformPoint(offset + p)).ToArray() };
+            return new Shape { points = _points.Take(2).Select(p => (Vector2)transform.TransformPoint(offset + p)).ToArray() };
         }
     }
 
