@@ -46,7 +46,7 @@ public class BapBenh : GameObjectBase
         // Index of the middle tile, where the pivot hinge attaches; for size 7 this is 3.
         int thanh1 = (thanhNgang.size - 1) / 2;
         GameObject thanhThu1 = thanhNgang.transform.GetChild(0).gameObject;
-        GameObject connectedObject = thanhThu1.gameObject.transform.GetChild(thanh1).gameObject;
+        GameObject connectedObject = thanhThu1.transform.GetChild(thanh1).gameObject;
         float edgeY = 0;
         BoxCollider2D connectCol = connectedObject.GetComponentInChildren<BoxCollider2D>();
         if (connectCol != null)
@@ -83,7 +83,7 @@ public class BapBenh : GameObjectBase
         }
         int thanh1 = direction == 1 ? 0 : thanhNgang.size - 1;
         GameObject thanhThu1 = thanhNgang.gameObject.transform.GetChild(0).gameObject;
-        GameObject connectedObject = thanhThu1.gameObject.transform.GetChild(thanh1).gameObject;
+        GameObject connectedObject = thanhThu1.transform.GetChild(thanh1).gameObject;
         BoxCollider2D connectCol = thanhThu1.GetComponent<BoxCollider2D>();
         GameObject jumpTriggerBoxObject = new GameObject();
         jumpTriggerBoxObject.name = "JumpTriggerBox";
@@ -165,7 +165,7 @@ public class BapBenh : GameObjectBase
         foreach (var joint in joints)
         {
             // Of the joints sharing a connectedBody and anchor, only the first one found is kept.
-            if (uniqueJoints.Exists((HingeJoint2D x) => x.connectedBody == joint.connectedBody && x.anchor == joint.anchor))
+            if (uniqueJoints.Exists(x => x.connectedBody == joint.connectedBody && x.anchor == joint.anchor))
             {
                 Destroy(joint);
             }

@@ -295,7 +295,7 @@ public class GameManager : MonoBehaviour
 			{
 				Destroy(obj);
 
-				GameObject explode = Instantiate(starExplodePref) as GameObject;
+				GameObject explode = Instantiate(starExplodePref);
 				explode.transform.position = obj.transform.position;
 
 				Destroy(explode, 2f);
@@ -337,7 +337,7 @@ public class GameManager : MonoBehaviour
 
 	private void CreateEraserRenderer(Vector3 startPos, Vector3 endPos)
 	{
-		GameObject erRenderer = GameObject.Instantiate(eraserRendererPref) as GameObject;
+		GameObject erRenderer = GameObject.Instantiate(eraserRendererPref);
 
 
 		LineRenderer liner = erRenderer.GetComponent<LineRenderer>();
@@ -390,7 +390,7 @@ public class GameManager : MonoBehaviour
 				continue;
 			}
 
-			GameObject effect = Instantiate(eraserEffect) as GameObject;
+			GameObject effect = Instantiate(eraserEffect);
 			effect.transform.parent = eraserEffectContainer;
 			effect.transform.position = spr.transform.position;
 
@@ -735,7 +735,7 @@ public class GameManager : MonoBehaviour
 
 			string path = banhrangPaths[random];
 
-			GameObject particle = GameObject.Instantiate(Resources.Load(string.Format("{0}/{1}", "Particles_blueprints" , path)) as GameObject) as GameObject;
+			GameObject particle = GameObject.Instantiate(Resources.Load(string.Format("{0}/{1}", "Particles_blueprints" , path)) as GameObject);
 
 			particle.transform.position = new Vector3(posY, randomDistant, 0);
 

@@ -39,7 +39,7 @@ public class IngameMenu : MonoBehaviour
     private void OnBgPress(GameObject obj, bool pressed)
     {
         // While the background is held down the menu fades out, so the level behind can be seen.
-        TweenAlpha.Begin(gameObject, 0.2f, pressed == true?0:1);
+        TweenAlpha.Begin(gameObject, 0.2f, pressed ? 0 : 1);
     }
 
     public void Hide()

@@ -147,7 +147,7 @@ public class LevelItem : MonoBehaviour
         twA.delay = 0.3f;
 
         GameObject openParticle = Instantiate(particleOpenPref);
-        openParticle.transform.transform.parent = transform;
+        openParticle.transform.parent = transform;
         openParticle.transform.localPosition = Vector3.zero;
         openParticle.GetComponent<ParticleSystem>().Play();
         Destroy(openParticle, 2);

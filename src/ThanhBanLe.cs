@@ -30,26 +30,26 @@ public class ThanhBanLe : GameObjectBase {
         GameObject banLeRight = null;
         tilePref = Resources.Load("ObjectTiles/BanLe") as GameObject;
         if(type == BanLeSide.HAI_BEN) {
-          banLeLeft = GameObject.Instantiate(tilePref) as GameObject;
+          banLeLeft = GameObject.Instantiate(tilePref);
           banLeLeft.transform.parent = secondPlatform.transform;
           banLeLeft.transform.localScale = new Vector3(-1f, 1f, 1f);
-          banLeLeft.transform.localPosition = secondPlatform.transform.GetChild(0).transform.localPosition;
+          banLeLeft.transform.localPosition = secondPlatform.transform.GetChild(0).localPosition;
           
-          banLeRight = GameObject.Instantiate(tilePref) as GameObject;
+          banLeRight = GameObject.Instantiate(tilePref);
           banLeRight.transform.parent = endPlatform.transform;
           banLeRight.transform.localScale = new Vector3(1f, 1f, 1f);
-          banLeRight.transform.localPosition = endPlatform.transform.GetChild(0).transform.localPosition;
+          banLeRight.transform.localPosition = endPlatform.transform.GetChild(0).localPosition;
         }
         else if(type == BanLeSide.PHAI) {
-          banLeRight = GameObject.Instantiate(tilePref) as GameObject;
+          banLeRight = GameObject.Instantiate(tilePref);
           banLeRight.transform.parent = endPlatform.transform;
           banLeRight.transform.localScale = new Vector3(1f, 1f, 1f);
-          banLeRight.transform.localPosition = endPlatform.transform.GetChild(0).transform.localPosition;
+          banLeRight.transform.localPosition = endPlatform.transform.GetChild(0).localPosition;
         } else if(type == BanLeSide.TRAI) {
-          banLeLeft = GameObject.Instantiate(tilePref) as GameObject;
+          banLeLeft = GameObject.Instantiate(tilePref);
           banLeLeft.transform.parent = secondPlatform.transform;
           banLeLeft.transform.localScale = new Vector3(-1f, 1f, 1f);
-          banLeLeft.transform.localPosition = secondPlatform.transform.GetChild(0).transform.localPosition;
+          banLeLeft.transform.localPosition = secondPlatform.transform.GetChild(0).localPosition;
         }
 
         if(banLeLeft != null) {
@@ -94,7 +94,7 @@ public class ThanhBanLe : GameObjectBase {
       return;
     
     GameObject mainPlatform = this.transform.GetChild(0).gameObject;
-    for (int i = 0; i < mainPlatform.transform.transform.childCount; i++)
+    for (int i = 0; i < mainPlatform.transform.childCount; i++)
     {
       Transform child = mainPlatform.transform.GetChild(i);
       GameObject childObj = child.GetChild(0).gameObject;

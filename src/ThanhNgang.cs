@@ -44,7 +44,7 @@ public class ThanhNgang : GameObjectBase {
             thanh.transform.localScale = Vector3.one;
             // Row 0 is placed before sizeBoxY is read, which works only because its offset is
             // zero. Each later row sits one tile height lower.
-            thanh.transform.localPosition = new Vector3(0, -i * sizeBoxY, 0);;
+            thanh.transform.localPosition = new Vector3(0, -i * sizeBoxY, 0);
             Create1Row(thanh);
             listThanh.Add(thanh);
         }
@@ -59,7 +59,7 @@ public class ThanhNgang : GameObjectBase {
     public void CreateThanhNonErase()
     {
         tilePref = Resources.Load("ObjectTiles/ThanhNgangTile") as GameObject;
-        GameObject go = GameObject.Instantiate(tilePref) as GameObject;
+        GameObject go = GameObject.Instantiate(tilePref);
         go.transform.parent = transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
@@ -89,7 +89,7 @@ public class ThanhNgang : GameObjectBase {
             }
             string code = string.Format("{0}_{1}", prefix, suffix);
 
-            GameObject squareOfSize = GameObject.Instantiate(squareSample) as GameObject;
+            GameObject squareOfSize = GameObject.Instantiate(squareSample);
             squareOfSize.name = string.Format("square{0}", i + 1);
             squareOfSize.transform.parent = go.transform;
             squareOfSize.transform.localScale = Vector3.one;
@@ -158,7 +158,7 @@ public class ThanhNgang : GameObjectBase {
 			string position = i == 0 ? Trai : i == size - 1 ? Phai : Giua;
 			string code = string.Empty;
 			
-			GameObject go = GameObject.Instantiate(tilePref) as GameObject;
+			GameObject go = GameObject.Instantiate(tilePref);
 			go.transform.parent = obj.transform;
 			
 			BoxCollider2D boxCollider = go.GetComponent<BoxCollider2D>();
