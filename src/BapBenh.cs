@@ -54,8 +54,7 @@ public class BapBenh : GameObjectBase
             edgeY = connectCol.size.y;
         }
 
-        GameObject kimTuThapObject = null;
-        kimTuThapObject = Instantiate(Resources.Load("ObjectTiles/KimTuThap") as GameObject);
+        GameObject kimTuThapObject = Instantiate(Resources.Load("ObjectTiles/KimTuThap") as GameObject);
         kimTuThapObject.transform.parent = transform;
         kimTuThapObject.transform.localScale = new Vector3(sizeKimTuThap, sizeKimTuThap, 1);
         // Drops the pivot below the plank by a share of its scale plus the tile collider height;

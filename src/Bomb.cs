@@ -36,7 +36,7 @@ public class Bomb : GameObjectBase
             stack.transform.localScale = Vector3.one;
             // The hinge point sits 0.1 below the bomb's top edge; at scale 1 that is y = 0.4.
             stack.transform.localPosition = new Vector3(bomb.transform.localPosition.x, bomb.transform.localScale.y / 2 - 0.1f, bomb.transform.localPosition.z);
-            Rigidbody2D rb2d = stack.AddComponent<Rigidbody2D>();
+            stack.AddComponent<Rigidbody2D>();
             HingeJoint2D joint = stack.AddComponent<HingeJoint2D>();
             joint.connectedBody = bomb.GetComponent<Rigidbody2D>();
         }

@@ -32,7 +32,7 @@ public class BongBay : GameObjectBase
             // Unlike Bomb and Box, the stack hangs under the balloon; at scale 1 it sits at y =
             // -0.4.
             stack.transform.localPosition = new Vector3(bomb.transform.localPosition.x, -(bomb.transform.localScale.y / 2 - 0.1f), bomb.transform.localPosition.z);
-            Rigidbody2D rb2d = stack.AddComponent<Rigidbody2D>();
+            stack.AddComponent<Rigidbody2D>();
             HingeJoint2D joint = stack.AddComponent<HingeJoint2D>();
             joint.connectedBody = bomb.GetComponent<Rigidbody2D>();
         }

@@ -42,7 +42,7 @@ public class Box : GameObjectBase
             stack.transform.localScale = Vector3.one;
             // The hinge point sits 0.1 below the top edge; size 2 gives y = 0.9.
             stack.transform.localPosition = new Vector3(blockObject.transform.localPosition.x, blockObject.transform.localScale.y / 2 - 0.1f, blockObject.transform.localPosition.z);
-            Rigidbody2D rb2d = stack.AddComponent<Rigidbody2D>();
+            stack.AddComponent<Rigidbody2D>();
             HingeJoint2D joint = stack.AddComponent<HingeJoint2D>();
             joint.connectedBody = rb;
         }

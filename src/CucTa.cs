@@ -29,7 +29,7 @@ public class CucTa : GameObjectBase
             stack.transform.localScale = Vector3.one;
             // The hinge point sits 0.1 below the top edge; size 1 gives y = 0.4.
             stack.transform.localPosition = new Vector3(blockObject.transform.localPosition.x, blockObject.transform.localScale.y / 2 - 0.1f, blockObject.transform.localPosition.z);
-            Rigidbody2D rb2d = stack.AddComponent<Rigidbody2D>();
+            stack.AddComponent<Rigidbody2D>();
             HingeJoint2D joint = stack.AddComponent<HingeJoint2D>();
             joint.connectedBody = rb;
         }

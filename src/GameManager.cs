@@ -492,9 +492,8 @@ public class GameManager : MonoBehaviour
 
 						if (ers != null && ers.enabled)
 						{
-							// Reset because TryGetValue leaves 0 when this finger has not erased
-							// yet, which always counts as a new erase.
-							lastTimeErase = 0;
+							// TryGetValue leaves 0 when this finger has not erased yet, which always
+							// counts as a new erase.
 						    lastTimeErases.TryGetValue(singleTouch.fingerId, out lastTimeErase);
 
 							CreatEraserEffect(ers);
@@ -558,8 +557,7 @@ public class GameManager : MonoBehaviour
 
 	void ShowTut()
 	{
-		tutSprite.gameObject.SetActive(true);
-		TweenPosition tween = tutSprite.GetComponent<TweenPosition>();
+		tutSprite.SetActive(true);
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ public class IAPButton : MonoBehaviour
     {
         bool isPurchased = GameData.instance.IsPurchasedPack(id);
         GetComponent<UIButton>().isEnabled = !isPurchased;
-        purchasedGroup.gameObject.SetActive(isPurchased);
+        purchasedGroup.SetActive(isPurchased);
     }
 
     public void OnBtnClick()

@@ -24,7 +24,7 @@ public class IngameMenu : MonoBehaviour
         hintTween.PlayForward();
 
         GoogleMobileAdsDemoScript.instance.ShowBanner();
-        cheatBtn.gameObject.SetActive(false);
+        cheatBtn.SetActive(false);
     }
 
     void Start()

@@ -45,7 +45,7 @@ public class LevelItem : MonoBehaviour
         lockSprite.gameObject.SetActive(locked);
         GetComponent<UIButton>().isEnabled = !locked;
         levelNameText.gameObject.SetActive(!locked);
-        openSprite.gameObject.SetActive(!locked);
+        openSprite.SetActive(!locked);
         starGroup.gameObject.SetActive(!locked);
         // A newly unlocked level stays looking locked until PlayAnimOpen fades it open.
         if (newestUnlock)

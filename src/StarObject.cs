@@ -33,7 +33,7 @@ public class StarObject : MonoBehaviour
 
             if (flyParcticle != null)
             {
-                flyParcticle.gameObject.SetActive(true);
+                flyParcticle.SetActive(true);
             }
         }
     }

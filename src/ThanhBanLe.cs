@@ -113,7 +113,6 @@ public class ThanhBanLe : GameObjectBase {
     // Hinges with anchor X beyond 0.2 get Y snapped to 0.199, -0.199 or 0 and a mirrored connected
     // anchor. The holders named Trai and Phai keep their offset anchors.
     HingeJoint2D[] joints = this.transform.GetComponentsInChildren<HingeJoint2D>();
-    joints = this.transform.GetComponentsInChildren<HingeJoint2D>();
     foreach(HingeJoint2D joint in joints) {
       if(Mathf.Abs(joint.anchor.x) > .2f) {
         if(!joint.gameObject.name.Contains("Trai") && !joint.gameObject.name.Contains("Phai")) {
