@@ -44,9 +44,9 @@ public class BapBenh : GameObjectBase
     public void CreateKimTuThap()
     {
         // Index of the middle tile, where the pivot hinge attaches; for size 7 this is 3.
-        int thanh1 = (thanhNgang.size - 1) / 2;
+        int middleIndex = (thanhNgang.size - 1) / 2;
         GameObject thanhThu1 = thanhNgang.transform.GetChild(0).gameObject;
-        GameObject connectedObject = thanhThu1.transform.GetChild(thanh1).gameObject;
+        GameObject connectedObject = thanhThu1.transform.GetChild(middleIndex).gameObject;
         float edgeY = 0;
         BoxCollider2D connectCol = connectedObject.GetComponentInChildren<BoxCollider2D>();
         if (connectCol != null)
@@ -80,9 +80,9 @@ public class BapBenh : GameObjectBase
             // plank is found by name and must stay named "ThanhNgang".
             thanhNgang = transform.Find("ThanhNgang").GetComponent<ThanhNgang>();
         }
-        int thanh1 = direction == 1 ? 0 : thanhNgang.size - 1;
+        int endIndex = direction == 1 ? 0 : thanhNgang.size - 1;
         GameObject thanhThu1 = thanhNgang.gameObject.transform.GetChild(0).gameObject;
-        GameObject connectedObject = thanhThu1.transform.GetChild(thanh1).gameObject;
+        GameObject connectedObject = thanhThu1.transform.GetChild(endIndex).gameObject;
         BoxCollider2D connectCol = thanhThu1.GetComponent<BoxCollider2D>();
         GameObject jumpTriggerBoxObject = new GameObject();
         jumpTriggerBoxObject.name = "JumpTriggerBox";

@@ -15,13 +15,13 @@ public class BongBay : GameObjectBase
     {
         base.Create();
         tilePref = Resources.Load("ObjectTiles/BongBayPref") as GameObject;
-        GameObject bomb = GameObject.Instantiate(tilePref);
-        bomb.transform.parent = this.transform;
-        bomb.transform.localPosition = Vector3.zero;
-        bomb.transform.localScale = Vector3.one * size;
+        GameObject bongBay = GameObject.Instantiate(tilePref);
+        bongBay.transform.parent = this.transform;
+        bongBay.transform.localPosition = Vector3.zero;
+        bongBay.transform.localScale = Vector3.one * size;
         // Negative gravity makes it rise; 0.5 gives gravityScale -0.5, which is half of normal
         // gravity upward.
-        bomb.GetComponent<Rigidbody2D>().gravityScale = -lucKeoBySize;
+        bongBay.GetComponent<Rigidbody2D>().gravityScale = -lucKeoBySize;
 
         if (hasStack)
         {
@@ -31,21 +31,21 @@ public class BongBay : GameObjectBase
             stack.transform.localScale = Vector3.one;
             // Unlike Bomb and Box, the stack hangs under the balloon; at scale 1 it sits at y =
             // -0.4.
-            stack.transform.localPosition = new Vector3(bomb.transform.localPosition.x, -(bomb.transform.localScale.y / 2 - 0.1f), bomb.transform.localPosition.z);
+            stack.transform.localPosition = new Vector3(bongBay.transform.localPosition.x, -(bongBay.transform.localScale.y / 2 - 0.1f), bongBay.transform.localPosition.z);
             stack.AddComponent<Rigidbody2D>();
             HingeJoint2D joint = stack.AddComponent<HingeJoint2D>();
-            joint.connectedBody = bomb.GetComponent<Rigidbody2D>();
+            joint.connectedBody = bongBay.GetComponent<Rigidbody2D>();
         }
     }
 
     protected override void UpdateVisual()
     {
         base.UpdateVisual();
-        Transform bombPrefab = transform.FindChild("BongBayPref(Clone)");
+        Transform bongBayPref = transform.FindChild("BongBayPref(Clone)");
         // BongBayPref removes the balloon once it climbs above y 20.
-        bombPrefab.gameObject.AddMissingComponent<BongBayPref>();
-        bombPrefab.GetComponent<CircleCollider2D>().radius = 0.4f;
-        bombPrefab.GetComponent<CircleCollider2D>().offset = Vector2.zero;
+        bongBayPref.gameObject.AddMissingComponent<BongBayPref>();
+        bongBayPref.GetComponent<CircleCollider2D>().radius = 0.4f;
+        bongBayPref.GetComponent<CircleCollider2D>().offset = Vector2.zero;
 
         //joints
         if (transform.FindChild("Stack") != null)
@@ -58,10 +58,10 @@ public class BongBay : GameObjectBase
         }
 
         //sprite
-        if (bombPrefab.GetComponent<SpriteRenderer>() == null)
+        if (bongBayPref.GetComponent<SpriteRenderer>() == null)
         {
-            bombPrefab = bombPrefab.FindChild("visual");
+            bongBayPref = bongBayPref.FindChild("visual");
         }
-        bombPrefab.GetComponent<SpriteRenderer>().sprite = GameObjectBase.LoadSprite("bongbay");
+        bongBayPref.GetComponent<SpriteRenderer>().sprite = GameObjectBase.LoadSprite("bongbay");
     }
 }

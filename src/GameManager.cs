@@ -165,8 +165,8 @@ public class GameManager : MonoBehaviour
 
         string[] names = name.Split('-');
 
-        int chapter1 = GameManager.chapter;
-        int level1 = GameManager.level;
+        int previousChapter = GameManager.chapter;
+        int previousLevel = GameManager.level;
 
         // Scene names must look like "Level_<chapter>-<stage>", one-based; "Level_2-5" gives
         // chapter 1 and level 4, and a name without a '-' throws when reading names[1].
@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour
 
         // Loading the same chapter and level as the previous scene counts as a replay; any other
         // stage resets the count to 0.
-        if (GameManager.chapter == chapter1 && GameManager.level == level1)
+        if (GameManager.chapter == previousChapter && GameManager.level == previousLevel)
         {
             replayTimes += 1;
         }

@@ -23,7 +23,7 @@ public class ThanhBanLe : GameObjectBase {
         // Expects ThanhNgang.Create to have made one row object as the first child, holding size
         // tiles in order. A size below 1 makes GetChild(size-1) throw.
         GameObject mainPlatform = transform.GetChild(0).gameObject;
-        GameObject secondPlatform = mainPlatform.transform.GetChild(0).gameObject;
+        GameObject firstPlatform = mainPlatform.transform.GetChild(0).gameObject;
         GameObject endPlatform = mainPlatform.transform.GetChild(size-1).gameObject;
         
         GameObject banLeLeft = null;
@@ -31,9 +31,9 @@ public class ThanhBanLe : GameObjectBase {
         tilePref = Resources.Load("ObjectTiles/BanLe") as GameObject;
         if(type == BanLeSide.HAI_BEN) {
           banLeLeft = GameObject.Instantiate(tilePref);
-          banLeLeft.transform.parent = secondPlatform.transform;
+          banLeLeft.transform.parent = firstPlatform.transform;
           banLeLeft.transform.localScale = new Vector3(-1f, 1f, 1f);
-          banLeLeft.transform.localPosition = secondPlatform.transform.GetChild(0).localPosition;
+          banLeLeft.transform.localPosition = firstPlatform.transform.GetChild(0).localPosition;
           
           banLeRight = GameObject.Instantiate(tilePref);
           banLeRight.transform.parent = endPlatform.transform;
@@ -47,9 +47,9 @@ public class ThanhBanLe : GameObjectBase {
           banLeRight.transform.localPosition = endPlatform.transform.GetChild(0).localPosition;
         } else if(type == BanLeSide.TRAI) {
           banLeLeft = GameObject.Instantiate(tilePref);
-          banLeLeft.transform.parent = secondPlatform.transform;
+          banLeLeft.transform.parent = firstPlatform.transform;
           banLeLeft.transform.localScale = new Vector3(-1f, 1f, 1f);
-          banLeLeft.transform.localPosition = secondPlatform.transform.GetChild(0).localPosition;
+          banLeLeft.transform.localPosition = firstPlatform.transform.GetChild(0).localPosition;
         }
 
         if(banLeLeft != null) {
@@ -62,12 +62,12 @@ public class ThanhBanLe : GameObjectBase {
           Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
           // Kinematic, so forces never move the holder and the hinge pins the end tile to it.
           rb.isKinematic = true;
-          InitJoint(go, secondPlatform.GetComponent<Rigidbody2D>(), BanLeSide.TRAI, 0.02f);
+          InitJoint(go, firstPlatform.GetComponent<Rigidbody2D>(), BanLeSide.TRAI, 0.02f);
         }
         if(banLeRight != null) {
           GameObject go = new GameObject();
           go.transform.parent = this.transform;
-          go.transform.localPosition = secondPlatform.transform.localPosition;
+          go.transform.localPosition = firstPlatform.transform.localPosition;
           go.name = "Phai";
           Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
           rb.isKinematic = true;

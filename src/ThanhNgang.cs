@@ -122,12 +122,12 @@ public class ThanhNgang : GameObjectBase {
     void InitJoints() {
         for(int i = 1; i < listThanh.Count; i++)
         {
-            GameObject thanh1 = listThanh[i];
-            GameObject thanh2 = listThanh[i-1];
-            for(int j = 0; j < thanh1.transform.childCount; j++)
+            GameObject row = listThanh[i];
+            GameObject upperRow = listThanh[i-1];
+            for(int j = 0; j < row.transform.childCount; j++)
             {
-                GameObject child = thanh1.transform.GetChild(j).gameObject;
-                Rigidbody2D connectRb = thanh2.transform.GetChild(j).GetComponent<Rigidbody2D>();
+                GameObject child = row.transform.GetChild(j).gameObject;
+                Rigidbody2D connectRb = upperRow.transform.GetChild(j).GetComponent<Rigidbody2D>();
                 if (connectRb == null)
                 {
                     continue;
