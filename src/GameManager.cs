@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour
         {
             // Progress is a percentage of the replay target, so replayTimes equal to
             // ACHIEVEMENT_NEVER_GIVE_UP_REPLAY_COUNT reports 100.
-            Social.ReportProgress("ACHIEVEMENT_NEVER_GIVE_UP_ID", replayTimes * 100f / GameDataConst.ACHIEVEMENT_NEVER_GIVE_UP_REPLAY_COUNT, success => { });
+            Social.ReportProgress(GPGSIDs.achievement_never_give_up, replayTimes * 100f / GameDataConst.ACHIEVEMENT_NEVER_GIVE_UP_REPLAY_COUNT, success => { });
         }
 
         levelText.text = name;
