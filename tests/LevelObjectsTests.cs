@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-15 from the Level scene (stage 1-2), then the rules they rest on.
+// The level objects of the Level scene (stage 1-2), then the rules they rest on.
 public class LevelObjectsTests
 {
     // Frames to play: 0 leaves what Create made, 1 runs each Start, -1 plays the countdown (swipes count).
@@ -22,7 +22,7 @@ public class LevelObjectsTests
     static void Place(float x, float y) => Hero.position = new Vector3(x, y, 0);
     static bool Lost => Play.Find("GameManager/UI Root/LoseBoard").activeSelf;
 
-    // Job 6, Block 3x2.
+    // Block 3x2.
     [Fact]
     public void BlockHidesItsTilesUnderOneSizedSprite()
     {
@@ -32,7 +32,7 @@ public class LevelObjectsTests
         Assert.Equal((new Vector3(2.5f, -1.5f, 0), "block3x2", new Vector3(1.5f, -1, 0)), (kids[5].localPosition, S(kids[6]), kids[6].localPosition));
     }
 
-    // Job 6, Box size 2, mass 3, erasable, with a Stack; a NONE_ERASE box looks static.
+    // Box size 2, mass 3, erasable, with a Stack; a NONE_ERASE box looks static.
     [Fact]
     public void BoxScalesWeighsAndHingesItsStack()
     {
@@ -49,7 +49,7 @@ public class LevelObjectsTests
         Assert.Equal((false, "hop_static"), (plain.GetComponentInChildren<ErasableObject>().enabled, plain.GetComponentInChildren<SpriteRenderer>().sprite.name));
     }
 
-    // Job 6, Bomb: the only ErasableObject is on a trigger child; a NONE_ERASE bomb has none.
+    // Bomb: the only ErasableObject is on a trigger child; a NONE_ERASE bomb has none.
     [Fact]
     public void BombMovesItsErasableToATriggerChild()
     {
@@ -64,7 +64,7 @@ public class LevelObjectsTests
         Assert.Equal(("bomb_col2D", true), (erasable.name, erasable.GetComponent<CircleCollider2D>().isTrigger));
     }
 
-    // Job 6, CucTa: its sprite; its rope hides when nothing hangs.
+    // CucTa: its sprite; its rope hides when nothing hangs.
     [Fact]
     public void WeightShowsItsSpriteAndHidesTheUnusedRope()
     {
@@ -74,7 +74,7 @@ public class LevelObjectsTests
         Assert.False(day.enabled || day.GetComponent<FixedRotateObject>().enabled);
     }
 
-    // Job 6, ConLan size 3, force 5, fixed.
+    // ConLan size 3, force 5, fixed.
     [Fact]
     public void ConveyorDressesItsRollers()
     {
@@ -85,7 +85,7 @@ public class LevelObjectsTests
         Assert.Equal((Vector3.zero, new Vector3(0, 0, -359), 4f), (tween.from, tween.to, tween.duration));
     }
 
-    // Job 6, ThanhNgang: an erasable row; the non-erasable one as one body.
+    // ThanhNgang: an erasable row; the non-erasable one as one body.
     [Fact]
     public void PlatformBuildsAnErasableRowOrOneStaticBody()
     {
@@ -100,7 +100,7 @@ public class LevelObjectsTests
         Assert.Equal(new[] { "L", "Main", "R" }.Select(s => "Platform_Sat_" + s), body.Cast<Transform>().Select(S));
     }
 
-    // Job 6, ThanhBanLe both sides: side pieces on the end tiles, kinematic holders.
+    // ThanhBanLe both sides: side pieces on the end tiles, kinematic holders.
     [Fact]
     public void HingedPlankGetsSidePiecesAndHolders()
     {
@@ -115,7 +115,7 @@ public class LevelObjectsTests
         }
     }
 
-    // Job 6, BapBenh, and its rule: size 6 is made 7 so that the pivot hinges to the exact middle tile;
+    // BapBenh, and its rule: size 6 is made 7 so that the pivot hinges to the exact middle tile;
     // plank sprites, two jump boxes.
     [Fact]
     public void SeesawMakesItsEvenSizeOddAndBuildsPivotAndJumpBoxes()
@@ -130,7 +130,7 @@ public class LevelObjectsTests
         Assert.Equal(new[] { row[0], row[6] }, Play.Find("BapBenh").GetComponentsInChildren<JumpTriggerBox>().Select(b => b.transform.parent));
     }
 
-    // Job 7: within 2 the erasable are erased, the character dies, the rest goes; Block, finish, floor stay.
+    // Explosion: within 2 the erasable are erased, the character dies, the rest goes; Block, finish, floor stay.
     [Fact]
     public void BombExplosionErasesKillsAndDestroys()
     {
@@ -142,7 +142,7 @@ public class LevelObjectsTests
         Assert.True(Play.Find("FinishPosition").activeSelf && Play.Find("Bottom").activeSelf && Lost);
     }
 
-    // Job 6, BongBay, and job 8: it rises by negative gravity and is removed above y 20.
+    // BongBay: it rises by negative gravity and is removed above y 20.
     [Fact]
     public void BalloonRisesAndIsRemovedAboveY20()
     {
@@ -155,7 +155,7 @@ public class LevelObjectsTests
         Assert.InRange(removedAt, 20, 20.5f);
     }
 
-    // Job 9 and the under-roller rule: the box on top is pushed on, a body under a roller back.
+    // ConLan, and the under-roller rule: the box on top is pushed on, a body under a roller back.
     [Fact]
     public void ConveyorPushesOnTopForwardAndUnderneathBack()
     {
@@ -168,7 +168,7 @@ public class LevelObjectsTests
         Assert.InRange(under.velocity.x, -2, -0.5f);
     }
 
-    // Job 10: walking into the seesaw end launches; with the middle tile erased it no longer does.
+    // BapBenh: walking into the seesaw end launches; with the middle tile erased it no longer does.
     [Fact]
     public void SeesawLaunchesUntilItsMiddleIsErased()
     {
@@ -182,7 +182,7 @@ public class LevelObjectsTests
         Assert.Equal(-0.3f, Hero.position.y, 3);
     }
 
-    // Job 11: the lift waits, then rises its distance once touched (whatever its direction), removing
+    // ThangMayObject: the lift waits, then rises its distance once touched (whatever its direction), removing
     // the arrows it passes.
     [Fact]
     public void LiftRisesWhenTouchedAndClearsItsArrows()
@@ -199,7 +199,7 @@ public class LevelObjectsTests
         Assert.Equal((1.2, 0), (System.Math.Round(lift.position.y, 1), Arrows()));
     }
 
-    // Job 12: a line per link; erasing one frees the link below, which is pushed aside.
+    // RopeObject: a line per link; erasing one frees the link below, which is pushed aside.
     [Fact]
     public void RopeDrawsLinksAndACutLinkSwingsFree()
     {
@@ -213,7 +213,7 @@ public class LevelObjectsTests
         Assert.True(links[2].GetComponent<Rigidbody2D>().velocity.x > 0 && line.positions[0] == line.positions[1]);
     }
 
-    // Job 13: three hinges a neighbour; erasing the middle tile drops the hinges to it.
+    // ThanhChuyenDong: three hinges a neighbour; erasing the middle tile drops the hinges to it.
     [Fact]
     public void BarDropsTheHingesOfAnErasedTile()
     {
@@ -226,7 +226,7 @@ public class LevelObjectsTests
         Assert.Empty(tile3.GetComponents<HingeJoint2D>().Concat(Play.Get<ThanhChuyenDong>("Bar").joints));
     }
 
-    // Job 14: ThanhCoDinhErasable and BoxObject (the seesaw's ceiling) erase by swipe; then the
+    // ThanhCoDinhErasable and BoxObject (the seesaw's ceiling) erase by swipe; then the
     // thrown character dies on the TamChong plate.
     [Fact]
     public void ColliderHelpersEraseAndKill()
@@ -241,7 +241,7 @@ public class LevelObjectsTests
         Assert.True(Lost);
     }
 
-    // Job 15: shaker, fixed rotation, background gears, SpriteTiling's removal, LevelStarConfig.
+    // Shaker, fixed rotation, background gears, SpriteTiling's removal, LevelStarConfig.
     [Fact]
     public void SmallBehaviours()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 1-5 from the Level scene, then the rules they rest on.
+// Playing the Level scene, then the rules it rests on.
 public class LevelPlayTests
 {
     const string Menu = "GameManager/UI Root/IngameMenu";
@@ -39,7 +39,7 @@ public class LevelPlayTests
 
     static GameData Saved() { return JsonUtility.FromJson<GameData>(PlayerPrefs.GetString("GameData")); }
 
-    // Job 1: the level name, 3, 2, 1 on real time (timeScale does not slow it), "start", off it goes.
+    // Start: the level name, 3, 2, 1 on real time (timeScale does not slow it), "start", off it goes.
     [Fact]
     public void LevelStartCountsDownOnRealTimeThenWalks()
     {
@@ -64,7 +64,7 @@ public class LevelPlayTests
         Assert.InRange(gm.character.transform.position.x - x, 0.9f, 1.1f);
     }
 
-    // Job 2: the wall stops the character and the hint pauses; a swipe in that pause erases the wall
+    // Swipe: the wall stops the character and the hint pauses; a swipe in that pause erases the wall
     // with line, effect and sound, takes the hint and resumes.
     [Fact]
     public void SwipeErasesAndClearsTheStageOneHint()
@@ -89,7 +89,7 @@ public class LevelPlayTests
         Assert.Equal(1, GameData.instance.eraseTimes);
     }
 
-    // Job 3: the star counts, rises 2 and bursts.
+    // Star: the star counts, rises 2 and bursts.
     [Fact]
     public void WalkingIntoAStarCountsItAndBurstsIt()
     {
@@ -107,7 +107,7 @@ public class LevelPlayTests
         Assert.NotNull(GameObject.Find("StarExplode(Clone)"));
     }
 
-    // Job 4: the finish wins with at least one star, saved, stage 2 opened; a death shows 0 stars.
+    // Result: the finish wins with at least one star, saved, stage 2 opened; a death shows 0 stars.
     [Fact]
     public void FinishWinsAndSavesDeathLoses()
     {
@@ -132,7 +132,7 @@ public class LevelPlayTests
         Assert.Contains("analytics: gameResult star=0", Play.output.ToString());
     }
 
-    // Job 5: Escape, pause and the menu button pause with the banner; resume, settings, effects,
+    // In-game menu: Escape, pause and the menu button pause with the banner; resume, settings, effects,
     // sound, music, background press, cheat and quit.
     [Fact]
     public void IngameMenuPausesAndServesItsButtons()

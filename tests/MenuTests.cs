@@ -10,7 +10,7 @@ public class MenuTests
 
     static int Count(string line) { return Play.output.ToString().Split('\n').Count(l => l.Trim() == line); }
 
-    // Job 16: a fresh start shows the lobby; play opens the stage screen with the button sound.
+    // Menu: a fresh start shows the lobby; play opens the stage screen with the button sound.
     [Fact]
     public void LobbyThenPlayOpensStages()
     {
@@ -37,7 +37,7 @@ public class MenuTests
         Assert.Equal(!lobby, Play.Find("Menu/ScreenLevel").activeSelf);
     }
 
-    // Job 17: names and stars; a locked chapter tells the stars it needs and its click opens the popup.
+    // Chapter tabs: names and stars; a locked chapter tells the stars it needs and its click opens the popup.
     [Fact]
     public void ChapterTabsAndUnlockPopup()
     {
@@ -75,7 +75,7 @@ public class MenuTests
         Assert.Equal(1, Count("sound: unlock_chapter"));
     }
 
-    // Job 18: stage 1 open, stage 2 locked; a locked click does nothing, an open one loads its level.
+    // Stage list: stage 1 open, stage 2 locked; a locked click does nothing, an open one loads its level.
     [Fact]
     public void StageClickLoadsLevel()
     {

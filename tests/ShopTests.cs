@@ -15,7 +15,7 @@ public class ShopTests
         Play.Frames(1);
     }
 
-    // Job 19: prices, nothing bought, restore hidden and the grid laid out again; buying answers
+    // Shop: prices, nothing bought, restore hidden and the grid laid out again; buying answers
     // unpaid, restore finds nothing; each click and the close report purchaseBtn.
     [Fact]
     public void ShopOpensBuysUnpaidAndCloses()

@@ -8,7 +8,7 @@ using Xunit;
 
 public class UtilityTests
 {
-    // Job 20: the crossing point, and SetPoints handing the cloud on at the next Update.
+    // LineIntersection: the crossing point, and SetPoints handing the cloud on at the next Update.
     [Fact]
     public void SegmentsMeetAndCloudReachesParticleSystem()
     {
@@ -60,7 +60,7 @@ public class UtilityTests
         return buf[..n];
     }
 
-    // Job 21: plain and HC round-trip through both services; HC is no longer.
+    // LZ4: plain and HC round-trip through both services; HC is no longer.
     [Fact]
     public void Lz4RoundTrips()
     {
